@@ -1,0 +1,171 @@
+using UnityEngine;
+
+public class MainMenuHolder : MonoBehaviour {
+
+	private enum LastTouchedPos {
+		None,
+		Center,
+		Top,
+		Right,
+		Bottom,
+		Left
+	}
+
+	private enum AnimationType {
+		None,
+		FrontSpin,
+		BackSpin,
+		LeftSpin,
+		RightSpin,
+		Shovelt360,
+		HeelFlip,
+		Shovelt,
+
+		KickFlip,
+		JumpOllie,
+		FallForward,
+		FallBackward
+	}
+
+	public StickmanController stickmanController;
+	public HelmetController helmetController;
+
+	public Transform leftControlBall;
+	public Transform rightControlBall;
+
+	public Transform shovelt360Button;
+	public Transform heelFlipButton;
+	public Transform shoveltButton;
+	public Transform kickFlipButton;
+
+	float mScaleFactor = 1.5f;
+
+	RectTransform leftControlBallRectTransform;
+   	RectTransform rightControlBallRectTransform;
+
+	Vector2 rightControlBallOrigPos;
+
+	float rightPanelWidth;
+
+	LastTouchedPos rightControlLastTouchPos = LastTouchedPos.None;
+
+	// Use this for initialization
+	void Start () {
+		stickmanController = StickmanController.instance;
+		leftControlBallRectTransform = leftControlBall.GetComponent<RectTransform> ();
+		rightControlBallRectTransform = rightControlBall.GetComponent<RectTransform> ();
+
+		rightPanelWidth = Screen.height * 0.31f;
+        rightControlBallOrigPos = rightControlBallRectTransform.position;
+	}
+
+	// Update is called once per frame
+	void Update () {
+		bool isTouching = false;
+        Vector2 touchPosition;
+
+        if (Application.platform != RuntimePlatform.Android)
+        {
+            isTouching = Input.GetMouseButton(0);
+            touchPosition = (Vector2)Input.mousePosition;
+        }
+        else
+        {
+            isTouching = Input.touchCount > 0;
+            touchPosition = isTouching ? Input.touches[0].position : Vector2.zero;
+            if (isTouching && (Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled))
+                isTouching = false;
+        }
+		
+        if (isTouching)
+        {
+            stickmanController.updateSpeedStatus(true);
+
+            if(chekContainsPosition(rightControlBall, touchPosition) == true && StickmanController.bIsAir == false)
+            {
+                Vector2 availablePos = getAvailablePosition(touchPosition, rightControlBallOrigPos,  rightPanelWidth * 0.2f);
+                rightControlBallRectTransform.position = availablePos;
+                
+                if(chekContainsPosition(shovelt360Button, availablePos) == true)
+                {
+                    rightControlLastTouchPos = LastTouchedPos.Top;
+				}
+				else if (chekContainsPosition (heelFlipButton, availablePos) == true) {
+					rightControlLastTouchPos = LastTouchedPos.Right;
+				}
+				else if (chekContainsPosition (shoveltButton, availablePos) == true) {
+					rightControlLastTouchPos = LastTouchedPos.Bottom;
+				}
+				else if (chekContainsPosition (kickFlipButton, availablePos) == true) {
+					rightControlLastTouchPos = LastTouchedPos.Left;
+				}
+				else {
+					rightControlLastTouchPos = LastTouchedPos.Center;
+				}
+            }
+        }
+		else
+        {
+			rightControlBallRectTransform.position =  rightControlBallOrigPos;
+            stickmanController.updateSpeedStatus(false);
+
+            if(rightControlLastTouchPos == LastTouchedPos.Center)
+            {
+                stickmanController.jumpOllieAnimate();
+            }
+            else if(rightControlLastTouchPos == LastTouchedPos.Top)
+            {
+                stickmanController.shovelt360Animate();
+            }
+			else if(rightControlLastTouchPos == LastTouchedPos.Right)
+			{
+				stickmanController.heelFlipAnimate();
+			}
+			else if(rightControlLastTouchPos == LastTouchedPos.Bottom)
+			{
+				stickmanController.shoveltAnimate();
+			}
+			else if(rightControlLastTouchPos == LastTouchedPos.Left)
+			{
+				stickmanController.kickFlipAnimate();
+			}
+			rightControlLastTouchPos = LastTouchedPos.None;
+        }
+	}
+    
+    // check touced position is contained by target position
+    public bool chekContainsPosition(Transform targetTransform, Vector2 xPos)
+    {
+        RectTransform rectTrans = targetTransform.GetComponent<RectTransform>();
+        float beginX = rectTrans.position.x - (rectTrans.sizeDelta.x * 0.5f) * mScaleFactor ;
+        float endX = rectTrans.position.x + (rectTrans.sizeDelta.x * 0.5f) * mScaleFactor ;
+
+        float beginY = rectTrans.position.y - (rectTrans.sizeDelta.y * 0.5f) * mScaleFactor;
+        float endY = rectTrans.position.y + (rectTrans.sizeDelta.y * 0.5f) * mScaleFactor ;
+
+        if (xPos.x <= endX && xPos.x >= beginX && xPos.y <= endY && xPos.y >= beginY)
+        {
+            return true;
+        }
+        return false;
+    }
+
+    public Vector2 getAvailablePosition(Vector2 touchPos, Vector2 centerPos, float radius)
+    {
+        Vector2 availablePos = Vector2.zero;
+
+        float dist = Mathf.Sqrt(Mathf.Pow(touchPos.x - centerPos.x, 2) + Mathf.Pow(touchPos.y - centerPos.y, 2));
+
+        if (dist < radius)
+        	availablePos = touchPos;
+        else
+        {
+        	float alpha = radius / dist;
+
+        	availablePos.x = alpha * (touchPos.x - centerPos.x) + centerPos.x;
+        	availablePos.y = alpha * (touchPos.y - centerPos.y) + centerPos.y;
+        }
+
+        return availablePos;
+    }
+}
