@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Assets.Scripts.GamePlay;
 using TheNextFlow.UnityPlugins;
 
 using Tapdaq;

@@ -1,7 +1,6 @@
 using Assets.Scripts.UI;
 using Assets.Scripts.Utilities.DesignPatterns;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.Notifications

@@ -1,5 +1,4 @@
 using Assets.Scripts.Utilities.DesignPatterns.Singleton;
-using OneSignalPush.MiniJSON;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
