@@ -62,6 +62,11 @@ namespace UnityEngine {
 			}
 		}
 
+		/// <summary>The components of the active objects, for the host's screen.</summary>
+		public static List<Component> Shown () {
+			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
+		}
+
 		/// <summary>Runs an action at the start of the next frame (the SDK stand-ins' answers).</summary>
 		internal static void NextFrame (Action action) {
 			nextFrame.Add(action);

@@ -90,6 +90,7 @@ namespace UnityEngine {
 	public class Component : Object {
 		public GameObject gameObject;
 
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T> () { return gameObject.GetComponent<T>(); }

@@ -8,8 +8,10 @@ using UnityEngine.Events;
 
 namespace UnityEngine {
 	public class Object {
-		public string name;
+		string objectName;
 		internal bool destroyed;
+
+		public virtual string name { get { return objectName; } set { objectName = value; } }
 
 		public static bool operator == (Object a, Object b) {
 			bool aNull = a is null || a.destroyed, bNull = b is null || b.destroyed;
