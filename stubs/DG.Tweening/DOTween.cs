@@ -32,7 +32,7 @@ namespace DG.Tweening {
 	}
 
 	class TweenRunner : MonoBehaviour {
-		static readonly List<Tweener> tweens = new List<Tweener>();
+		static List<Tweener> tweens = new List<Tweener>();
 		static TweenRunner runner;
 
 		internal static Tweener Add (Tweener tween) {

@@ -28,7 +28,7 @@ namespace Tapdaq {
 
 	public static class AdManager {
 		const string Interstitial = "INTERSTITIAL", Video = "VIDEO", Rewarded = "REWARD_AD";
-		static readonly HashSet<(string, string)> ready = new HashSet<(string, string)>();
+		static HashSet<(string, string)> ready = new HashSet<(string, string)>();
 		static bool moreAppsReady;
 
 		public static void Init () { Engine.NextFrame(TDCallbacks.ConfigLoaded); }

@@ -5,9 +5,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public static class Social {
-		static readonly SortedDictionary<string, long> best = new SortedDictionary<string, long>();
+		static SortedDictionary<string, long> best = new SortedDictionary<string, long>();
 
-		public static SocialPlatforms.LocalUser localUser { get; } = new SocialPlatforms.LocalUser();
+		public static SocialPlatforms.LocalUser localUser = new SocialPlatforms.LocalUser();
 
 		public static void ReportScore (long score, string board, Action<bool> callback) {
 			if (!best.TryGetValue(board, out long old) || score > old) {

@@ -12,15 +12,15 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine {
 	public static class Engine {
 		public const float FrameTime = 0.02f;
-		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		internal static readonly List<string> sceneOrder = new List<string>();
+		internal static List<GameObject> objects = new List<GameObject>();
+		internal static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+		internal static List<string> sceneOrder = new List<string>();
 		internal static Scene activeScene;
 		internal static string pendingScene;
 		static bool loading;
 		static List<Action> nextFrame = new List<Action>();
-		static readonly List<Routine> routines = new List<Routine>();
-		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		static List<Routine> routines = new List<Routine>();
+		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
 		class Routine {
 			public MonoBehaviour owner;

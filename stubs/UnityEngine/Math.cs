@@ -98,7 +98,7 @@ namespace UnityEngine {
 	}
 
 	public static class Random {
-		static readonly System.Random random = new System.Random();
+		static System.Random random = new System.Random();
 		public static float Range (float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 	}
 
