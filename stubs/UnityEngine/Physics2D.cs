@@ -45,7 +45,7 @@ namespace UnityEngine {
 		internal static void Step () {
 			List<Collider2D> colliders = Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components)
 				.OfType<Collider2D>().Where(c => c.enabled).ToList();
-			var touching = new HashSet<(Collider2D, Collider2D)>();
+			var touching = new List<(Collider2D, Collider2D)>();
 			foreach (Rigidbody2D body in colliders.Select(c => c.GetComponent<Rigidbody2D>()).Where(b => b != null).Distinct().ToList()) {
 				body.velocity = body.velocity + gravity * (body.gravityScale * Engine.FrameTime);
 				body.transform.position = body.transform.position + (Vector3)(body.velocity * Engine.FrameTime);
@@ -57,13 +57,14 @@ namespace UnityEngine {
 							body.velocity = new Vector2(body.velocity.x, 0);
 						}
 						touching.Add((own, other));
-						if (!contacts.Contains((own, other))) {
-							Enter(own, other);
-						}
 					}
 				}
 			}
-			contacts = touching;
+			HashSet<(Collider2D, Collider2D)> before = contacts;
+			contacts = new HashSet<(Collider2D, Collider2D)>(touching);
+			foreach ((Collider2D own, Collider2D other) in touching.Where(pair => !before.Contains(pair))) {
+				Enter(own, other);
+			}
 		}
 
 		static void Enter (Collider2D own, Collider2D other) {
