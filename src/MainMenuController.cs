@@ -1,5 +1,6 @@
 using Analytics;
 using Assets.Scripts.Audio;
+using Assets.Scripts.Notifications;
 using Assets.Scripts.Utilities.DesignPatterns.Singleton;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,6 +54,8 @@ public class MainMenuController : MonoBehaviour {
 		}
 
 		MonoSingleton<Flurry>.Instance.StartSession ("FLURRY_ANDROID_API_KEY", "FLURRY_IOS_API_KEY");
+
+		NotificationPermissionPopup.Instance.Check();
 	}
 
 	void TDCallbacks_AdClosed (Tapdaq.TDAdEvent obj)

@@ -50,13 +50,18 @@ public abstract class GameTest : IDisposable {
 
 	/// <summary>Runs the host program on typed input; returns what it printed.</summary>
 	protected static string Play (params string[] lines) {
+		return Printed(Program.Main, lines);
+	}
+
+	/// <summary>What an action printed, given input lines to read.</summary>
+	protected static string Printed (Action action, params string[] lines) {
 		TextReader oldIn = Console.In;
 		TextWriter oldOut = Console.Out;
 		var output = new StringWriter();
 		Console.SetIn(new StringReader(string.Join("\n", lines) + "\n"));
 		Console.SetOut(output);
 		try {
-			Program.Main();
+			action();
 		} finally {
 			Console.SetIn(oldIn);
 			Console.SetOut(oldOut);

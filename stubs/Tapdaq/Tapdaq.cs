@@ -1,6 +1,6 @@
 // Stand-in for the Tapdaq ads SDK. Init raises TapdaqConfigLoaded on the next frame; a load makes
 // that ad ready on the next frame and raises AdAvailable; showing a ready ad raises AdWillDisplay
-// and AdDidDisplay, prints the ad, raises AdClosed and uses the ad up. More apps likewise.
+// and AdDidDisplay, prints the ad, raises AdClosed on the next frame and uses the ad up. More apps likewise.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,7 +22,7 @@ namespace Tapdaq {
 			AdWillDisplay?.Invoke(e);
 			AdDidDisplay?.Invoke(e);
 			Console.WriteLine("[ad] " + e.adType + " " + e.tag);
-			AdClosed?.Invoke(e);
+			Engine.NextFrame(() => AdClosed?.Invoke(e));
 		}
 	}
 

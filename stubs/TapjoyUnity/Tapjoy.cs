@@ -1,5 +1,5 @@
 // Stand-in for the Tapjoy offerwall SDK. Install connects on the next frame; placements get their
-// content on the next frame and print when shown; GetCurrencyBalance answers on the next frame
+// content on the next frame, print when shown and are dismissed on the next frame; GetCurrencyBalance answers on the next frame
 // (first OnEarnedCurrency with the growth since the last answer). OfferServer is the host's
 // stand-in for the offer server crediting the balance.
 using System;
@@ -67,7 +67,7 @@ namespace TapjoyUnity {
 			ready = false;
 			OnContentShow?.Invoke(this);
 			Console.WriteLine("[offerwall] " + name);
-			OnContentDismiss?.Invoke(this);
+			Engine.NextFrame(() => OnContentDismiss?.Invoke(this));
 		}
 	}
 

@@ -67,7 +67,7 @@ namespace UnityEngine {
 			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
 		}
 
-		/// <summary>Runs an action at the start of the next frame (the SDK stand-ins' answers).</summary>
+		/// <summary>Runs an action at the end of the next frame (the SDK stand-ins' answers).</summary>
 		internal static void NextFrame (Action action) {
 			nextFrame.Add(action);
 		}
@@ -88,7 +88,6 @@ namespace UnityEngine {
 		public static bool Frame () {
 			List<Action> due = nextFrame;
 			nextFrame = new List<Action>();
-			due.ForEach(a => a());
 			foreach (MonoBehaviour b in Behaviours(false)) {
 				if (Runs(b) && !b.started) {
 					b.started = true;
@@ -109,6 +108,7 @@ namespace UnityEngine {
 				}
 			}
 			Resume(false);
+			due.ForEach(a => a());
 			Time.time += FrameTime;
 			return LoadPending();
 		}

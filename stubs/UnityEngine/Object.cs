@@ -90,7 +90,7 @@ namespace UnityEngine {
 
 		static void CopyFields (Component from, Component to, Dictionary<object, object> map) {
 			if (from is Behaviour b) {
-				((Behaviour)to).enabled = b.enabled;
+				((Behaviour)to).isEnabled = b.isEnabled;
 			}
 			for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
