@@ -109,7 +109,6 @@ namespace UnityEngine {
 			}
 			Resume(false);
 			due.ForEach(a => a());
-			Time.time += FrameTime;
 			return LoadPending();
 		}
 
@@ -287,6 +286,5 @@ namespace UnityEngine {
 
 	public static class Time {
 		public static float deltaTime = Engine.FrameTime;
-		public static float time;
 	}
 }

@@ -23,8 +23,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public GameObject () : this("New Game Object") { }
-
 		public bool activeSelf { get { return active; } }
 
 		public bool activeInHierarchy {
@@ -92,7 +90,7 @@ namespace UnityEngine {
 
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 		public T GetComponent<T> () { return gameObject.GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T> () { return gameObject.GetComponentsInChildren<T>(); }
 	}

@@ -16,17 +16,14 @@ namespace UnityEngine {
 		public static Vector2 operator * (Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString () { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
 
 	public struct Vector3 {
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public override string ToString () { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Quaternion {
@@ -52,8 +49,6 @@ namespace UnityEngine {
 		public static Quaternion Euler (float x, float y, float z) {
 			return Axis(y, 1) * Axis(x, 0) * Axis(z, 2);
 		}
-
-		public static Quaternion Euler (Vector3 v) { return Euler(v.x, v.y, v.z); }
 
 		public Vector3 eulerAngles {
 			get {

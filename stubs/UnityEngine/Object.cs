@@ -19,7 +19,6 @@ namespace UnityEngine {
 		}
 
 		public static bool operator != (Object a, Object b) { return !(a == b); }
-		public static implicit operator bool (Object o) { return o != null; }
 		public override bool Equals (object o) { return o is Object other ? this == other : o == null && destroyed; }
 		public override int GetHashCode () { return base.GetHashCode(); }
 

@@ -35,7 +35,6 @@ namespace UnityEngine {
 
 	public class Collision2D {
 		public Collider2D collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public static class Physics2D {

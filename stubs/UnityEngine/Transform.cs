@@ -25,10 +25,7 @@ namespace UnityEngine {
 			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
 		}
 
-		public Vector3 eulerAngles {
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public void Rotate (float x, float y, float z) {
 			rotation = rotation * Quaternion.Euler(x, y, z);
