@@ -159,7 +159,7 @@ namespace UnityEngine {
 					b.awoken = true;
 					Call(b, "Awake");
 				}
-				bool enable = active && b.enabled && !b.destroyed && !go.destroyed && go.activeInHierarchy;
+				bool enable = b.enabled && !b.destroyed && go.activeInHierarchy;
 				if (enable != b.onEnabled) {
 					b.onEnabled = enable;
 					Call(b, enable ? "OnEnable" : "OnDisable");

@@ -37,9 +37,6 @@ namespace UnityEngine {
 
 		public static T FindObjectOfType<T> () where T : Object {
 			foreach (GameObject go in Engine.objects.ToList()) {
-				if (typeof(T) == typeof(GameObject) && go.activeInHierarchy) {
-					return go as T;
-				}
 				if (go.activeInHierarchy && go.GetComponent(typeof(T)) is T found) {
 					return found;
 				}
