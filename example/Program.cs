@@ -25,7 +25,6 @@ public static class Program {
 	}
 
 	static void Run (string[] words) {
-		string name = words.Length > 1 ? words[words.Length - 1] : null;
 		switch (words[0]) {
 			case "click":
 				Do(words[1], Engine.PointerClick);
@@ -42,8 +41,8 @@ public static class Program {
 				break;
 			case "up":
 				Engine.SetMouse(false, Input.mousePosition);
-				if (name != null) {
-					Do(name, Engine.PointerUp);
+				if (words.Length > 1) {
+					Do(words[1], Engine.PointerUp);
 				}
 				break;
 			case "wait":
