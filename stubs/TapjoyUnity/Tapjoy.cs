@@ -1,8 +1,10 @@
-// Stand-in for the Tapjoy offerwall SDK. Install connects on the next frame; placements get their
+// Stand-in for the Tapjoy offerwall SDK. Install connects on the next frame, asking the game's
+// TapjoyRuntimeCallbacks for the Fyber user id; placements get their
 // content on the next frame, print when shown and are dismissed on the next frame; GetCurrencyBalance answers on the next frame
 // (first OnEarnedCurrency with the growth since the last answer). OfferServer is the host's
 // stand-in for the offer server crediting the balance.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -18,6 +20,11 @@ namespace TapjoyUnity {
 		public static event Action<string> OnGetCurrencyBalanceResponseFailure;
 
 		internal static void Connect () {
+			Type callbacks = AppDomain.CurrentDomain.GetAssemblies()
+				.Where(a => a.GetReferencedAssemblies().Any(r => r.Name == typeof(Tapjoy).Assembly.GetName().Name))
+				.SelectMany(a => a.GetTypes()).First(t => t.IsSubclassOf(typeof(TapjoyRuntimeCallbacks)) && !t.IsAbstract);
+			string userId = ((TapjoyRuntimeCallbacks)Activator.CreateInstance(callbacks)).GetFyberUserId();
+			Console.WriteLine("[tapjoy] Fyber user id: '" + userId + "'");
 			IsConnected = true;
 			OnConnectSuccess?.Invoke();
 		}
