@@ -1,5 +1,6 @@
 // The host program: it does the engine's part. It registers the game's scenes, loads MainMenu, then
-// reads typed commands, one a line, runs a frame after each and prints the screen.
+// reads typed commands, one a line, runs a frame after each and prints the screen; the end of the
+// input is the quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,6 +23,8 @@ public static class Program {
 				PrintScreen();
 			}
 		}
+		// The end of the input is the application's quit, when Unity writes PlayerPrefs to disk.
+		PlayerPrefs.Save();
 	}
 
 	static void Run (string[] words) {
@@ -91,6 +94,13 @@ public static class Program {
 		}
 		foreach (Image image in shown.OfType<Image>().Where(i => i.sprite != null)) {
 			Console.WriteLine(image.name + ": " + image.sprite.name);
+		}
+		foreach (AudioSource music in shown.OfType<AudioSource>().Where(a => a.isPlaying && a.clip != null && a.clip.name == "music")) {
+			Console.WriteLine("music: " + music.volume.ToString("0.00", CultureInfo.InvariantCulture));
+		}
+		if (Camera.main != null) {
+			Vector3 camera = Camera.main.transform.position;
+			Console.WriteLine("camera: " + camera.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + camera.y.ToString("0.0", CultureInfo.InvariantCulture));
 		}
 		IEnumerable<string> buttons = shown.OfType<Button>().Select(b => b.name + (b.enabled && b.interactable ? "" : " (disabled)"));
 		Console.WriteLine("buttons: " + string.Join(", ", buttons));
