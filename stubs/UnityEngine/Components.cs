@@ -1,5 +1,6 @@
-// Stand-in for Unity's plain components: AudioSource (no sound), AudioClip, Animator (integer
+// Stand-in for Unity's plain components: AudioSource (no sound: Play prints its clip's name), AudioClip, Animator (integer
 // parameters, no clips), Camera, ParticleSystem, Sprite, Texture2D, CanvasGroup, CanvasRenderer.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -11,7 +12,12 @@ namespace UnityEngine {
 		public float volume = 1f;
 		public bool loop;
 		public bool isPlaying { get; private set; }
-		public void Play () { isPlaying = true; }
+		public void Play () {
+			isPlaying = true;
+			if (clip != null) {
+				Console.WriteLine("[sound] " + clip.name);
+			}
+		}
 		public void Stop () { isPlaying = false; }
 	}
 
