@@ -120,7 +120,7 @@ public class MenuTests : GameTest {
 	}
 
 	/// <summary>A new run of the program: the same saved file, everything else fresh.</summary>
-	class Restart : GameTest {
+	internal class Restart : GameTest {
 		public Restart (string savedPrefs) : base(savedPrefs) { }
 
 		public int Coins { get { return PlayerPrefs.GetInt(GameOverController.kTotalGameScore); } }

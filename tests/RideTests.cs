@@ -59,9 +59,15 @@ public class RideTests : GameTest {
 
 	[Fact]
 	public void LandingsAreJudgedAndABailEndsTheRunSoon () {
-		Assert.Contains("PERFECT LANDING!", Ride(0, "down 900 150", "up", "wait 600"));
+		string perfect = Ride(0, "down 900 150", "up", "wait 600");
+		Assert.Contains("PERFECT LANDING!", perfect);
+		Assert.Contains("[sound] landing", perfect);
+		Assert.DoesNotContain("[sound] bail", perfect);
 		Assert.Contains("SKETCHY LANDING", Ride(0, "down 900 150", "up", "wait 60", "down 150 150 LeftControlStick", "drag 250 150 LeftControlStick", "wait 50", "up LeftControlStick", "wait 500"));
-		Assert.Contains("Landing: BAIL", Ride(0, "down 900 150", "up", "wait 60", "down 150 150 LeftControlStick", "drag 250 150 LeftControlStick", "wait 40", "up LeftControlStick", "wait 500"));
+		string bail = Ride(0, "down 900 150", "up", "wait 60", "down 150 150 LeftControlStick", "drag 250 150 LeftControlStick", "wait 40", "up LeftControlStick", "wait 500");
+		Assert.Contains("Landing: BAIL", bail);
+		Assert.Contains("[sound] bail", bail);
+		Assert.DoesNotContain("[sound] landing", bail);
 
 		Ride(0, "down 900 150", "up", "wait 60", "down 150 150 LeftControlStick", "drag 250 150 LeftControlStick");
 		int frames = 0;

@@ -82,7 +82,7 @@ public class ServicesTests : GameTest {
 	[Fact]
 	public void APushShowsARewardPanelFromThePrefabAndPays () {
 		Assert.Contains("Amount: +25 COINS", LastScreen(Play("click ShopButton", "push 25")));
-		Assert.Equal(25, Coins);
+		Assert.Equal(25, new MenuTests.Restart(prefsPath).Coins);
 		Assert.DoesNotContain("Amount:", LastScreen(Play("push 5", "click CloseButton", "wait 20")));
 		Assert.Equal(30, Coins);
 	}
