@@ -98,8 +98,9 @@ public static class Program {
 		foreach (AudioSource music in shown.OfType<AudioSource>().Where(a => a.isPlaying && a.clip != null && a.clip.name == "music")) {
 			Console.WriteLine("music: " + music.volume.ToString("0.00", CultureInfo.InvariantCulture));
 		}
-		if (Camera.main != null) {
-			Vector3 camera = Camera.main.transform.position;
+		Camera main = Camera.main;
+		if (main != null) {
+			Vector3 camera = main.transform.position;
 			Console.WriteLine("camera: " + camera.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " + camera.y.ToString("0.0", CultureInfo.InvariantCulture));
 		}
 		IEnumerable<string> buttons = shown.OfType<Button>().Select(b => b.name + (b.enabled && b.interactable ? "" : " (disabled)"));
