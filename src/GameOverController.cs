@@ -90,8 +90,8 @@ public class GameOverController : MonoBehaviour {
         // Every third game over shows an interstitial, unless kRemoveAllAds is 1.
         if (!bIsShowAds && gameOverCount % 3 == 0 && !bIsShownInterstitialAd)
         {
-            // Subscribed before showing, and the handler unsubscribes itself, so handlers don't
-            // pile up.
+            // Subscribed before showing; the handler unsubscribes itself, or OnDestroy does when
+            // no ad showed, so handlers don't pile up.
             TDCallbacks.AdWillDisplay += TDCallbacks_AdWillDisplay;
             AdManager.ShowInterstitial(MainMenuController.kInterstitialGameOverTag);
         }
@@ -108,6 +108,10 @@ public class GameOverController : MonoBehaviour {
     private void TDCallbacks_AdWillDisplay(TDAdEvent obj)
     {
         bIsShownInterstitialAd = true;
+        TDCallbacks.AdWillDisplay -= TDCallbacks_AdWillDisplay;
+    }
+
+    void OnDestroy () {
         TDCallbacks.AdWillDisplay -= TDCallbacks_AdWillDisplay;
     }
 
@@ -304,6 +308,7 @@ public class GameOverController : MonoBehaviour {
 
         // The flag stops the review prompt for good.
         PlayerPrefs.SetInt(kReviewedOnStore, 1);
+        PlayerPrefs.Save();
         Application.OpenURL(kAppStoreUrl);
     }
 

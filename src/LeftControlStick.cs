@@ -73,6 +73,7 @@ public class LeftControlStick : MonoBehaviour, IDragHandler, IPointerDownHandler
 
 		yRotatedAngle = 0f;
 		zRotatedAngle = 0f;
+		currentPadPosition = Vector2.zero;
 
 		startTouchPos = (Vector2)touchPosition;
 		holding = true;

@@ -110,8 +110,8 @@ public class MainMenuController : MonoBehaviour {
 	void OnAdAvailable(Tapdaq.TDAdEvent e)
 	{
 		if (bIsNeedShowFirstAd == true) {
-			bIsNeedShowFirstAd = false;
 			if (e.adType == "INTERSTITIAL" && e.tag == kInterstitialMainMenuTag) {
+				bIsNeedShowFirstAd = false;
 				Tapdaq.AdManager.ShowInterstitial(kInterstitialMainMenuTag);
 			}
 		}

@@ -185,6 +185,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
                 {
                     // ... report the product look-up failure situation  
                     Debug.Log("BuyProductID: FAIL. Not purchasing product, either is not found or is not available for purchase");
+                    Handheld.StopActivityIndicator();
                 }
             }
             // Otherwise ...
@@ -193,11 +194,13 @@ public class Purchaser : MonoBehaviour, IStoreListener
                 // ... report the fact Purchasing has not succeeded initializing yet. Consider waiting longer or 
                 // retrying initiailization.
                 Debug.Log("BuyProductID FAIL. Not initialized.");
+                Handheld.StopActivityIndicator();
             }
         }
         catch (System.Exception e)
         {
             Debug.Log("BuyProductID: FAIL. Exception during purchase. " + e);
+            Handheld.StopActivityIndicator();
         }
     }
 

@@ -18,6 +18,10 @@ public class TapJoyOfferwallButton : MonoBehaviour {
 		}
 	}
 
+	private void OnDisable() {
+		Tapjoy.OnConnectSuccess -= Tapjoy_OnConnectSuccess;
+	}
+
 	void Tapjoy_OnConnectSuccess () {
 		placement = TJPlacement.CreatePlacement ("Free Coins");
 		placement.RequestContent ();
@@ -35,8 +39,9 @@ public class TapJoyOfferwallButton : MonoBehaviour {
 		if (placement.IsContentReady ()) {
 			placement.ShowContent ();
 		} else {
-			// The handler shows the ad once content arrives, then unsubscribes, so one tap shows
-			// one ad.
+			// The handler shows the ad once content arrives, then unsubscribes; it is subscribed once
+			// however many taps come first, so the ad shows once.
+			TJPlacement.OnContentReady -= Show;
 			TJPlacement.OnContentReady += Show;
 			placement.RequestContent ();
 		}

@@ -69,6 +69,8 @@ public class ServicesTests : GameTest {
 		Assert.Equal(1, Count(earned, "[alert] Earned! You earned 30 of Coins"));
 		Assert.Equal(30, Coins);
 		Assert.Equal(1f, Music);
+		TapJoyOfferwallButton button = GameObject.Find("OfferwallButton").GetComponent<TapJoyOfferwallButton>();
+		Assert.Equal(1, Count(Printed(() => { button.ShowOfferwall(); button.ShowOfferwall(); Engine.RunFrames(2); }), "[offerwall] Free Coins"));
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 // Stand-in for DOTween: DOFade on a CanvasGroup (alpha) or an AudioSource (volume) over a duration,
 // advanced each frame by a runner object kept across scenes. OnComplete runs at the end. A new fade
-// on a target replaces the one running on it; a fade whose target is destroyed is dropped.
+// on a target replaces the one running on it; a fade whose target is destroyed is dropped. DOKill
+// drops the fade running on a target.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +30,10 @@ namespace DG.Tweening {
 		public static Tweener DOFade (this AudioSource target, float endValue, float duration) {
 			return TweenRunner.Add(new Tweener { target = target, setter = v => target.volume = v, from = target.volume, to = endValue, duration = duration });
 		}
+
+		public static void DOKill (this Component target) {
+			TweenRunner.Kill(target);
+		}
 	}
 
 	class TweenRunner : MonoBehaviour {
@@ -41,9 +46,13 @@ namespace DG.Tweening {
 				DontDestroyOnLoad(go);
 				runner = go.AddComponent<TweenRunner>();
 			}
-			tweens.RemoveAll(t => ReferenceEquals(t.target, tween.target));
+			Kill(tween.target);
 			tweens.Add(tween);
 			return tween;
+		}
+
+		internal static void Kill (Component target) {
+			tweens.RemoveAll(t => ReferenceEquals(t.target, target));
 		}
 
 		void Update () {

@@ -16,8 +16,10 @@ namespace Assets.Scripts.UI {
 		public override void Show () {
 			base.Show();
 			gameObject.SetActive(true);
-			// Alpha is reset to 0 so every show fades in from fully transparent.
+			// Alpha is reset to 0 so every show fades in from fully transparent, and a hide fade
+			// still running is killed so its completion can't deactivate the view.
 			canvasGroup.alpha = 0f;
+			canvasGroup.DOKill();
 			canvasGroup.DOFade(1f, fadeDuration);
 		}
 
