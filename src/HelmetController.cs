@@ -37,77 +37,77 @@ public class HelmetController : MonoBehaviour {
     /// </summary>
     public void setAnimationType(int animationType) {
         animator.SetInteger("animateState", animationType);
-        delayTimeCount = HelmetController.animation_delay_time;
+        delayTimeCount = animation_delay_time;
     }
 
 
 	public void frontFlipAnimate()
 	{
-		setAnimationType(1);
+		setAnimationType((int)AnimationType.FrontSpin);
 	}
 
 	public void backSideSpinAnimate()
 	{
-		setAnimationType(4);
+		setAnimationType((int)AnimationType.RightSpin);
 	}
 
 	public void backFlipAnimate()
 	{
-		setAnimationType(2);
+		setAnimationType((int)AnimationType.BackSpin);
 	}
 
 	public void frontSideSpinAnimate()
 	{
-		setAnimationType(3);
+		setAnimationType((int)AnimationType.LeftSpin);
 	}
 
 	public void shovelt360Animate()
 	{
-		setAnimationType(5);
+		setAnimationType((int)AnimationType.Shovelt360);
 	}
 
 	public void heelFlipAnimate()
 	{
-		setAnimationType(6);
+		setAnimationType((int)AnimationType.HeelFlip);
 	}
 
 	public void shoveltAnimate()
 	{
-		setAnimationType(7);
+		setAnimationType((int)AnimationType.Shovelt);
 	}
 
 	public void kickFlipAnimate()
 	{
-		setAnimationType(8);
+		setAnimationType((int)AnimationType.KickFlip);
 	}
 
 	public void jumpOllieAnimate()
 	{
-		setAnimationType(9);
+		setAnimationType((int)AnimationType.JumpOllie);
 	}
 
 	public void fallForwardAnimate()
 	{
-		setAnimationType(10);
+		setAnimationType((int)AnimationType.FallForward);
 	}
 
 	public void fallBackwardAnimate()
 	{
-		setAnimationType(11);
+		setAnimationType((int)AnimationType.FallBackward);
 	}
 
 	public void CrouchedPosAnimate()
 	{
-		setAnimationType(12);
+		setAnimationType((int)AnimationType.CrouchedPos);
 	}
 
 	public void NormalToGrabAnimate()
 	{
-		setAnimationType(13);
+		setAnimationType((int)AnimationType.NormalToGrab);
 	}
 
 	public void GrabToNormalAnimate()
 	{
-		setAnimationType(14);
+		setAnimationType((int)AnimationType.GrabToNormal);
 	}
 }

@@ -232,7 +232,7 @@ public class StickmanController : MonoBehaviour {
             {
                 AnimationType curAnimationType = (AnimationType)animator.GetInteger("animateState");
 
-                if ((int)curAnimationType >= 5 && (int)curAnimationType < 9)
+                if (curAnimationType >= AnimationType.Shovelt360 && curAnimationType < AnimationType.JumpOllie)
                 {
                     jumpFlipType = curAnimationType;
                 }
