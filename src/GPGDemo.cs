@@ -14,7 +14,7 @@ public class GPGDemo {
 		return instance;
 	}
 
-	public void OnAddScoreToLeaderBorad (string leaderboardId, int score) {
+	public void OnAddScoreToLeaderBoard (string leaderboardId, int score) {
 		SignIn(() => Social.ReportScore(score, leaderboardId, success => { }));
 	}
 

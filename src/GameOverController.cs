@@ -245,7 +245,7 @@ public class GameOverController : MonoBehaviour {
             strLeaderBoardId = "YOUR_LEADERBOARD_ID_LEVEL_3";
         }
         if (strLeaderBoardId != null) {
-            GPGDemo.GetInstance().OnAddScoreToLeaderBorad(strLeaderBoardId, scoreValue);
+            GPGDemo.GetInstance().OnAddScoreToLeaderBoard(strLeaderBoardId, scoreValue);
         }
 
         int totalGameScore = PlayerPrefs.GetInt(kTotalGameScore);

@@ -32,8 +32,8 @@ public class GameTutorController : MonoBehaviour {
         if (currScreenIndex < screensCanvases.Count - 1)
         {
             currScreenIndex++;
-            AcitvateAt(currScreenIndex, screensObjects);
-            AcitvateAt(currScreenIndex, screensCanvases);
+            ActivateAt(currScreenIndex, screensObjects);
+            ActivateAt(currScreenIndex, screensCanvases);
         }
         else
         {
@@ -49,7 +49,7 @@ public class GameTutorController : MonoBehaviour {
     /// <summary>
     /// Hides every entry and then shows one. The index must be within the list.
     /// </summary>
-    private void AcitvateAt(int index,List<GameObject> list)
+    private void ActivateAt(int index,List<GameObject> list)
     {
         foreach (GameObject obj in list)
         {

@@ -8,7 +8,7 @@ public class LeftControlStick : MonoBehaviour, IDragHandler, IPointerDownHandler
 	Vector3 startStickPos;
     Vector2 currentPadPosition;
 
-	float controllBallRadius;
+	float controlBallRadius;
 
 	float yRotatedAngle;
 	float zRotatedAngle;
@@ -37,7 +37,7 @@ public class LeftControlStick : MonoBehaviour, IDragHandler, IPointerDownHandler
 	// Use this for initialization
 	void Start () {
 		startStickPos = this.transform.localPosition;
-		controllBallRadius = Screen.height * 0.068f;
+		controlBallRadius = Screen.height * 0.068f;
 
 		bIsControlled = false;
 		spinning = false;
@@ -137,7 +137,7 @@ public class LeftControlStick : MonoBehaviour, IDragHandler, IPointerDownHandler
         else
             touchPosition = Input.touches[0].position;
 
-        this.transform.position = getAvailablePosition( touchPosition, startTouchPos, controllBallRadius);
+        this.transform.position = getAvailablePosition( touchPosition, startTouchPos, controlBallRadius);
         currentPadPosition = dir;
     }
 

@@ -81,22 +81,22 @@ public class MainMenuHolder : MonoBehaviour {
         {
             stickmanController.updateSpeedStatus(true);
 
-            if(chekContainsPosition(rightControlBall, touchPosition) == true && StickmanController.bIsAir == false)
+            if(checkContainsPosition(rightControlBall, touchPosition) == true && StickmanController.bIsAir == false)
             {
                 Vector2 availablePos = getAvailablePosition(touchPosition, rightControlBallOrigPos,  rightPanelWidth * 0.2f);
                 rightControlBallRectTransform.position = availablePos;
                 
-                if(chekContainsPosition(shovelt360Button, availablePos) == true)
+                if(checkContainsPosition(shovelt360Button, availablePos) == true)
                 {
                     rightControlLastTouchPos = LastTouchedPos.Top;
 				}
-				else if (chekContainsPosition (heelFlipButton, availablePos) == true) {
+				else if (checkContainsPosition (heelFlipButton, availablePos) == true) {
 					rightControlLastTouchPos = LastTouchedPos.Right;
 				}
-				else if (chekContainsPosition (shoveltButton, availablePos) == true) {
+				else if (checkContainsPosition (shoveltButton, availablePos) == true) {
 					rightControlLastTouchPos = LastTouchedPos.Bottom;
 				}
-				else if (chekContainsPosition (kickFlipButton, availablePos) == true) {
+				else if (checkContainsPosition (kickFlipButton, availablePos) == true) {
 					rightControlLastTouchPos = LastTouchedPos.Left;
 				}
 				else {
@@ -133,8 +133,8 @@ public class MainMenuHolder : MonoBehaviour {
         }
 	}
     
-    // check touced position is contained by target position
-    public bool chekContainsPosition(Transform targetTransform, Vector2 xPos)
+    // check touched position is contained by target position
+    public bool checkContainsPosition(Transform targetTransform, Vector2 position)
     {
         RectTransform rectTrans = targetTransform.GetComponent<RectTransform>();
         float beginX = rectTrans.position.x - (rectTrans.sizeDelta.x * 0.5f) * mScaleFactor ;
@@ -143,7 +143,7 @@ public class MainMenuHolder : MonoBehaviour {
         float beginY = rectTrans.position.y - (rectTrans.sizeDelta.y * 0.5f) * mScaleFactor;
         float endY = rectTrans.position.y + (rectTrans.sizeDelta.y * 0.5f) * mScaleFactor ;
 
-        if (xPos.x <= endX && xPos.x >= beginX && xPos.y <= endY && xPos.y >= beginY)
+        if (position.x <= endX && position.x >= beginX && position.y <= endY && position.y >= beginY)
         {
             return true;
         }

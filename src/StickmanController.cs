@@ -78,7 +78,7 @@ public class StickmanController : MonoBehaviour {
 
     public static StickmanController instance;
     public static Rigidbody2D rig;
-    private int jumpAnimationType, gmaeoverTimeCount, actionDelayTimeCount, gamePlayCount, grabToFailCount;
+    private int jumpAnimationType, gameOverTimeCount, actionDelayTimeCount, gamePlayCount, grabToFailCount;
     private float airTimeRandomizer;
     public float jumpForce = 250f;
     public float forwardMovementSpeed = 3f;
@@ -255,7 +255,7 @@ public class StickmanController : MonoBehaviour {
                 }
             }
 
-            // creash with bollrd
+            // crash with bollard
             if (transform.position.x >= maxCharacterPosX)
             {
                 goToGameOver();
@@ -263,11 +263,11 @@ public class StickmanController : MonoBehaviour {
         }
         else
         {
-            if (gmaeoverTimeCount > 0)
+            if (gameOverTimeCount > 0)
             {
-                gmaeoverTimeCount--;
+                gameOverTimeCount--;
 
-                if (gmaeoverTimeCount == 0)
+                if (gameOverTimeCount == 0)
                 {
                     goToGameOver();
                 }
@@ -328,7 +328,7 @@ public class StickmanController : MonoBehaviour {
                 helmetController.fallForwardAnimate();
             }
 
-            gmaeoverTimeCount = 100;
+            gameOverTimeCount = 100;
         }
 
         if (bDidJump == true)
