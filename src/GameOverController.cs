@@ -126,14 +126,14 @@ public class GameOverController : MonoBehaviour {
 	private void SetPlayResultLabels() {
         bool bIsTrick = false;
         string flipResultName = string.Empty;
-        // Assumes the four board tricks are the AnimationType values from Shovelt360 through
+        // Assumes the four board tricks are the AnimationType values from ShoveIt360 through
         // KickFlip.
-        if (StickmanController.jumpFlipType >= StickmanController.AnimationType.Shovelt360 
+        if (StickmanController.jumpFlipType >= StickmanController.AnimationType.ShoveIt360 
         && StickmanController.jumpFlipType <= StickmanController.AnimationType.KickFlip) {
             bIsTrick = true;
-            if (StickmanController.jumpFlipType == StickmanController.AnimationType.Shovelt360) {
+            if (StickmanController.jumpFlipType == StickmanController.AnimationType.ShoveIt360) {
                 flipResultName = SHOVIT360;
-            } else if (StickmanController.jumpFlipType == StickmanController.AnimationType.Shovelt) {
+            } else if (StickmanController.jumpFlipType == StickmanController.AnimationType.ShoveIt) {
                 flipResultName = SHOVIT;
             } else if (StickmanController.jumpFlipType == StickmanController.AnimationType.HeelFlip) {
                 flipResultName = HEELFLIP;

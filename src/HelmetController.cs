@@ -11,7 +11,7 @@ public class HelmetController : MonoBehaviour {
     private	Animator animator;
     enum AnimationType {
         FrontSpin = 1, BackSpin, LeftSpin, RightSpin,
-        Shovelt360, HeelFlip, Shovelt, KickFlip,
+        ShoveIt360, HeelFlip, ShoveIt, KickFlip,
         JumpOllie, FallForward, FallBackward, CrouchedPos,
         NormalToGrab, GrabToNormal
     }
@@ -61,9 +61,9 @@ public class HelmetController : MonoBehaviour {
 		setAnimationType((int)AnimationType.LeftSpin);
 	}
 
-	public void shovelt360Animate()
+	public void shoveIt360Animate()
 	{
-		setAnimationType((int)AnimationType.Shovelt360);
+		setAnimationType((int)AnimationType.ShoveIt360);
 	}
 
 	public void heelFlipAnimate()
@@ -71,9 +71,9 @@ public class HelmetController : MonoBehaviour {
 		setAnimationType((int)AnimationType.HeelFlip);
 	}
 
-	public void shoveltAnimate()
+	public void shoveItAnimate()
 	{
-		setAnimationType((int)AnimationType.Shovelt);
+		setAnimationType((int)AnimationType.ShoveIt);
 	}
 
 	public void kickFlipAnimate()

@@ -17,9 +17,9 @@ public class MainMenuHolder : MonoBehaviour {
 		BackSpin,
 		LeftSpin,
 		RightSpin,
-		Shovelt360,
+		ShoveIt360,
 		HeelFlip,
-		Shovelt,
+		ShoveIt,
 
 		KickFlip,
 		JumpOllie,
@@ -33,9 +33,9 @@ public class MainMenuHolder : MonoBehaviour {
 	public Transform leftControlBall;
 	public Transform rightControlBall;
 
-	public Transform shovelt360Button;
+	public Transform shoveIt360Button;
 	public Transform heelFlipButton;
-	public Transform shoveltButton;
+	public Transform shoveItButton;
 	public Transform kickFlipButton;
 
 	float mScaleFactor = 1.5f;
@@ -86,14 +86,14 @@ public class MainMenuHolder : MonoBehaviour {
                 Vector2 availablePos = getAvailablePosition(touchPosition, rightControlBallOrigPos,  rightPanelWidth * 0.2f);
                 rightControlBallRectTransform.position = availablePos;
                 
-                if(checkContainsPosition(shovelt360Button, availablePos) == true)
+                if(checkContainsPosition(shoveIt360Button, availablePos) == true)
                 {
                     rightControlLastTouchPos = LastTouchedPos.Top;
 				}
 				else if (checkContainsPosition (heelFlipButton, availablePos) == true) {
 					rightControlLastTouchPos = LastTouchedPos.Right;
 				}
-				else if (checkContainsPosition (shoveltButton, availablePos) == true) {
+				else if (checkContainsPosition (shoveItButton, availablePos) == true) {
 					rightControlLastTouchPos = LastTouchedPos.Bottom;
 				}
 				else if (checkContainsPosition (kickFlipButton, availablePos) == true) {
@@ -115,7 +115,7 @@ public class MainMenuHolder : MonoBehaviour {
             }
             else if(rightControlLastTouchPos == LastTouchedPos.Top)
             {
-                stickmanController.shovelt360Animate();
+                stickmanController.shoveIt360Animate();
             }
 			else if(rightControlLastTouchPos == LastTouchedPos.Right)
 			{
@@ -123,7 +123,7 @@ public class MainMenuHolder : MonoBehaviour {
 			}
 			else if(rightControlLastTouchPos == LastTouchedPos.Bottom)
 			{
-				stickmanController.shoveltAnimate();
+				stickmanController.shoveItAnimate();
 			}
 			else if(rightControlLastTouchPos == LastTouchedPos.Left)
 			{

@@ -44,9 +44,9 @@ public class StickmanController : MonoBehaviour {
         BackSpin = 2,
         LeftSpin = 3,
         RightSpin = 4,
-        Shovelt360 = 5,
+        ShoveIt360 = 5,
         HeelFlip = 6,
-        Shovelt = 7,
+        ShoveIt = 7,
         KickFlip = 8,
         JumpOllie = 9,
         FallForward = 10,
@@ -232,7 +232,7 @@ public class StickmanController : MonoBehaviour {
             {
                 AnimationType curAnimationType = (AnimationType)animator.GetInteger("animateState");
 
-                if (curAnimationType >= AnimationType.Shovelt360 && curAnimationType < AnimationType.JumpOllie)
+                if (curAnimationType >= AnimationType.ShoveIt360 && curAnimationType < AnimationType.JumpOllie)
                 {
                     jumpFlipType = curAnimationType;
                 }
@@ -395,9 +395,9 @@ public class StickmanController : MonoBehaviour {
         setAnimationType((int)AnimationType.LeftSpin);
     }
 
-    public void shovelt360Animate()
+    public void shoveIt360Animate()
     {
-        jumpAnimationType = (int)AnimationType.Shovelt360;
+        jumpAnimationType = (int)AnimationType.ShoveIt360;
     }
 
     public void heelFlipAnimate()
@@ -405,9 +405,9 @@ public class StickmanController : MonoBehaviour {
         jumpAnimationType = (int)AnimationType.HeelFlip;
     }
 
-    public void shoveltAnimate()
+    public void shoveItAnimate()
     {
-        jumpAnimationType = (int)AnimationType.Shovelt;
+        jumpAnimationType = (int)AnimationType.ShoveIt;
     }
 
     public void kickFlipAnimate()
@@ -478,8 +478,8 @@ public class StickmanController : MonoBehaviour {
         if (curAnimationType == AnimationType.JumpOllie) animationName = "JumpOllie";
         else if (curAnimationType == AnimationType.HeelFlip) animationName = "HeelFlip";
         else if (curAnimationType == AnimationType.KickFlip) animationName = "KickFlip";
-        else if (curAnimationType == AnimationType.Shovelt) animationName = "ShoveIt";
-        else if (curAnimationType == AnimationType.Shovelt360) animationName = "ShoveIt360";
+        else if (curAnimationType == AnimationType.ShoveIt) animationName = "ShoveIt";
+        else if (curAnimationType == AnimationType.ShoveIt360) animationName = "ShoveIt360";
 
         if (animationName != null && animator.GetCurrentAnimatorStateInfo(0).IsName(animationName) == true)
         {
