@@ -32,7 +32,7 @@ public class DebugPanel : MonoBehaviour {
 		AdManager.ShowInterstitial (InputField.text);
 	}
 
-	public void ShowoTDDebug () {
+	public void ShowTDDebug () {
 		AdManager.LaunchMediationDebugger ();
 	}
 
