@@ -75,7 +75,7 @@ public class LeftControlStick : MonoBehaviour, IDragHandler, IPointerDownHandler
 		zRotatedAngle = 0f;
 		currentPadPosition = Vector2.zero;
 
-		startTouchPos = (Vector2)touchPosition;
+		startTouchPos = touchPosition;
 		holding = true;
 	}
 
@@ -133,7 +133,7 @@ public class LeftControlStick : MonoBehaviour, IDragHandler, IPointerDownHandler
     {        
         Vector2 touchPosition;
         if (Application.platform != RuntimePlatform.Android)
-            touchPosition = (Vector2)Input.mousePosition;
+            touchPosition = Input.mousePosition;
         else
             touchPosition = Input.touches[0].position;
 

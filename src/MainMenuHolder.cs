@@ -67,7 +67,7 @@ public class MainMenuHolder : MonoBehaviour {
         if (Application.platform != RuntimePlatform.Android)
         {
             isTouching = Input.GetMouseButton(0);
-            touchPosition = (Vector2)Input.mousePosition;
+            touchPosition = Input.mousePosition;
         }
         else
         {
