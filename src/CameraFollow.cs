@@ -21,8 +21,8 @@ public class CameraFollow : MonoBehaviour {
 		// shifted by the same 2.3, so the camera stops at the same point on the level.
 		float width = Screen.width;
 		float height = Screen.height;
-		float rt = height / width;
-		if (rt >= 0.75f) {
+		float ratio = height / width;
+		if (ratio >= 0.75f) {
 			firstOffsetX = 4.2f;
 		}
 		float opticalDiffX = 6.5f - firstOffsetX;
